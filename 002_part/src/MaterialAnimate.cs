@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class MaterialAnimate : MonoBehaviour
+{
+	public Material material;
+
+	public float alpha;
+
+	/// <summary>
+	/// Copied every frame, so animating alpha fades the material itself.
+	/// </summary>
+	public virtual void Update()
+	{
+		float a = alpha;
+		Color color = material.color;
+		color.a = a;
+		material.color = color;
+	}
+
+	public MaterialAnimate()
+	{
+		alpha = 1f;
+	}
+}
