@@ -33,6 +33,8 @@ public class MusicPlayer : MonoBehaviour {
 		}
 		if(shuffle)
 			Shuffle();
+		else
+			orderedPlaylist = new List<MusicInfo>(playlist);
 		StartCoroutine("PlayLoop");
 	}
 	

@@ -19,9 +19,7 @@ public class GameController : MonoBehaviour
 
 	public GameObject gameOverGUI;
 
-	public EditedObjectPool NPCPool;
-
-	public AchievementBuddy achievementBuddy;
+	public ObjectPool NPCPool;
 
 	public GameObject PlayerCar;
 
@@ -253,7 +251,7 @@ public class GameController : MonoBehaviour
 		int num = PlayerPrefs.GetInt("PlayCount");
 		num++;
 		PlayerPrefs.SetInt("PlayCount", num);
-		achievementBuddy.reportTimesPlayed(num);
+		AchievementManager.ReportTimesPlayed(num);
 		StartCoroutine_Auto(DifficultyIncreaser());
 		gameStarted = true;
 	}
@@ -485,8 +483,8 @@ public class GameController : MonoBehaviour
 			// DontRequireReceiver means no error is raised if nothing handles the message.
 			gameOverGUI.SendMessage("ShowGameOver", finalDistance, SendMessageOptions.DontRequireReceiver);
 		}
-		achievementBuddy.reportKills(globalScore.Kills);
-		achievementBuddy.reportDistance(finalDistance);
-		achievementBuddy.reportTransforms(PlayerScript.TransformCount);
+		AchievementManager.ReportKills(globalScore.Kills);
+		AchievementManager.ReportDistance(finalDistance);
+		AchievementManager.ReportTransforms(PlayerScript.TransformCount);
 	}
 }

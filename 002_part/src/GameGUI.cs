@@ -81,6 +81,11 @@ public virtual void drawPauseButton () {
     }
 }
 
+public virtual void OnGUI () {
+	if (showGUI)
+		drawPauseButton();
+}
+
 public virtual void Update () {
 	//check if any think changed while updating the gui
 

@@ -6,7 +6,6 @@ using UnityEngine;
 [ExecuteInEditMode]
 public class GameOverGUI : MonoBehaviour {	
 	
-	public AchievementManager achievementBuddy; //for handling game center messages
 	public GUISkin skin; //override skin for game over GUI
 	
 	private Vector2 platformScale;
@@ -94,6 +93,7 @@ public virtual void ShowPaused() {
 	
 	public virtual void ShowGameOver() {
 		PickLicenseString();
+		showGUI = true;
 		pauseMenu = false;
 		// Each call adds the prize to stored cash again, so it should run once per game over.
 		displayPrize = controller.GetScore();

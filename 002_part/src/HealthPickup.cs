@@ -6,7 +6,7 @@ public class HealthPickup : MonoBehaviour {
 	
 	public virtual void Start() {
 		GameController gController = GameObject.Find(". GameController").GetComponent("GameController") as GameController;
-		playerCar = gController.PlayerCar.GetComponent ("PlayerCarController") as PlayerCarControllerC;
+		playerCar = gController.PlayerCar.GetComponent ("PlayerCarControllerC") as PlayerCarControllerC;
 	}
 	
 	public virtual void OnTriggerEnter(Collider other) {

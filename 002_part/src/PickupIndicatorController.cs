@@ -66,6 +66,8 @@ public class PickupIndicatorController : MonoBehaviour {
 				blinkObject = null;
 				break;
 		}
+		StopCoroutine("Blink");
+		StartCoroutine("Blink");
 	}
 	
 	public virtual void Update() {
@@ -83,7 +85,7 @@ public class PickupIndicatorController : MonoBehaviour {
 	
 	public virtual IEnumerator Blink() {
 		while (true) {
-			// A null selection ends this coroutine, and setBlinkMode does not start it again.
+			// A null selection ends this coroutine; setBlinkMode starts it again.
 			if (!blinkObject)
 				break;
 			blinkObject.active = !blinkObject.active;
