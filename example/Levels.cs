@@ -113,7 +113,7 @@ public static class Levels
 	static void Drive()
 	{
 		GlobalScore score = Obj("GlobalScore").AddComponent<GlobalScore>();
-		GameObject npc = Host.Prefab(Box(Shown("NPC", 0, 0, 0, 1, 2, 1)));
+		GameObject npc = Host.Prefab(Box(Shown("NPC", 0, 0, 0, 1, 8, 1)));
 		npc.AddComponent<BleedScript>().emitter = npc.AddComponent<ParticleEmitter>();
 		ObjectPool pool = Obj("NPCPool").AddComponent<ObjectPool>();
 		pool.prefabs = new List<GameObject> { npc };
@@ -217,13 +217,13 @@ public static class Levels
 		gameOver.facebookButtonTexture = Tex("facebook");
 		gameOver.moneyIcon = Tex("money");
 
-		GameObject adPrefab = Host.Prefab(Obj("AdAnywhereManager"));
+		GameObject adPrefab = Obj("AdAnywhereManager");
 		GameObject adBanner = Obj("AdBanner", 0, 0, 0, adPrefab.transform);
 		adBanner.AddComponent<GUITexture>();
 		AdAnywhereGUITexture bannerAd = adBanner.AddComponent<AdAnywhereGUITexture>();
 		bannerAd.adDisplaySize = AA_AdFormat.Banner320x50;
 		bannerAd.adManager = AdManager(adPrefab, 0);
-		controller.adAnywherePrefab = adPrefab.transform;
+		controller.adAnywherePrefab = Host.Prefab(adPrefab).transform;
 
 		GameObject billboard = Obj("Billboard", 0.1f, 0.9f, 0);
 		billboard.AddComponent<GUITexture>().texture = Tex("billboard");

@@ -140,7 +140,7 @@ public virtual void ShowPaused() {
 		GUI.color = guiColor;
 		int w=200, h=220;
 		//draw our backgroound plate
-		GUI.Label(ScaleRect.newScaleRect(0.6f, 0-iAdOffset/2, 0.3f, 0.65f-iAdOffset/4).PixelRect(), string.Empty, skin.customStyles[2]);
+		GUI.Label(ScaleRect.newScaleRect(0.6f, 0-iAdOffset/2, 0.3f, 0.65f-iAdOffset/4).PixelRect(), licenseString, skin.customStyles[2]);
 		
 		//draw the score strings
 		GUIUtilities.DrawShadowLabel(

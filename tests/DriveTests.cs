@@ -1,0 +1,333 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class DriveTests
+{
+	static GameController Controller { get { return Play.Get<GameController>(". GameController"); } }
+	static PlayerCarControllerC Player { get { return Play.Get<PlayerCarControllerC>("PlayerCar"); } }
+
+	[Fact]
+	public void J1_DriveLaysRoadsAndStartsAfterEightSeconds()
+	{
+		Play.Start(1);
+		Host.Run(7.9f);
+		Assert.Equal(new[] { 0f, 100f, 200f, 300f }, Host.Objects.Where(g => g.name == "Road").Select(g => g.transform.position.z).OrderBy(z => z));
+		Assert.Equal(0, Play.Z("PlayerCar"));
+		Assert.True(Play.Count("NPC") >= 4);
+		Host.Run(0.3f);
+		Assert.True(Play.Z("PlayerCar") > 0);
+		Assert.True(Play.Get<GameGUI>(". GameController").showGUI);
+		Assert.True(Play.Said("TiltHint plays") && Play.Said("BoostHint plays"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Play Times"));
+		Assert.Equal(1, PlayerPrefs.GetInt("PlayCount"));
+		Host.Run(10);
+		string distance = Play.Get<TextMesh>("DistanceText").text;
+		Assert.Matches(new Regex(@"^\d+\.\d\d MI$"), distance);
+		Assert.True(float.Parse(distance.Split(' ')[0]) > 0.15f);
+		Assert.Contains(Host.Objects.Where(g => g.name == "Road"), g => g.transform.position.z >= 700);
+		Assert.DoesNotContain(Host.Objects.Where(g => g.name == "Road"), g => g.transform.position.z < 400);
+		Assert.Contains(Host.Objects, g => g.name == "TrafficCar");
+	}
+
+	[Fact]
+	public void J2_DifficultyRisesEveryEightSecondsUntilGameOver()
+	{
+		Play.Start(1);
+		Host.Run(8.1f);
+		Controller.carSpawnMin = 49.95f;
+		Host.Run(8);
+		Assert.Equal(61.6f, Player.forwardSpeed, 3);
+		Assert.Equal(49.95f, Controller.carSpawnDistance, 3);
+		GameObject drop = Host.Objects.Single(g => g.name == "BoostPickup");
+		Assert.Equal(5, drop.transform.position.y, 0);
+		Assert.Contains(drop.transform.position.x, new[] { -12f, -6f, 0f, 6f, 12f });
+		Controller.GameOver();
+		Player.enabled = false;
+		Object.Destroy(drop);
+		Host.Run(16);
+		Assert.Equal(0, Play.Count("BoostPickup"));
+	}
+
+	[Fact]
+	public void J3_TrafficDrivesStopsBehindCarsAndGoesAwayWhenFar()
+	{
+		Play.Start(1);
+		Host.Run(1);
+		Assert.False(GameObject.Find("Tree") && GameObject.Find("Tree").transform.position.z < 30);
+		GameObject prefab = Controller.environmentStyle.trafficCars[0];
+		GameObject front = (GameObject)Object.Instantiate(prefab, new Vector3(-12, 9, 50), Quaternion.identity);
+		GameObject back = (GameObject)Object.Instantiate(prefab, new Vector3(-12, 4.2f, 44), Quaternion.identity);
+		front.GetComponent<CarScript>().carSpeed = 0;
+		Host.Run(1);
+		Assert.Equal(4.2f, front.transform.position.y, 3);
+		Assert.Equal(44, back.transform.position.z, 3);
+		front.transform.position = new Vector3(-12, 4.2f, 250);
+		Host.Run(1);
+		float speed = back.transform.position.z - 44;
+		Assert.InRange(speed, 29.9f, 59.1f);
+		Host.Run(0.1f);
+		Assert.False(front);
+		GameObject tree = Host.Objects.First(g => g.name == "Tree");
+		tree.transform.position = new Vector3(0, 0, 401);
+		Host.Run(3.1f);
+		Assert.False(tree.active);
+	}
+
+	[Fact]
+	public void J4_TiltSteersAndCrashesCostHealthUntilOneGameOver()
+	{
+		Play.Start(1);
+		Host.Run(8.1f);
+		Input.acceleration = new Vector3(0.5f, 0, 0);
+		Host.Run(1);
+		Assert.Equal(15, GameObject.Find("PlayerCar").transform.position.x, 1);
+		Input.acceleration = Vector3.zero;
+		GameObject car = Play.Crash();
+		Assert.Equal(75, Player.Health);
+		Assert.Null(car.GetComponent<CarScript>());
+		GlobalScore score = Play.Get<GlobalScore>("GlobalScore");
+		Assert.Equal((1, 100), (score.Kills, score.Score));
+		GameObject npc = Host.Objects.First(g => g.name == "NPC");
+		npc.transform.position = GameObject.Find("PlayerCar").transform.position;
+		Host.Run(0.1f);
+		Assert.Equal(1, npc.GetComponent<ParticleEmitter>().emitted);
+		for (int i = 0; i < 4; i++) Play.Crash();
+		Assert.Equal(0, Player.Health);
+		Assert.Equal(4, score.Kills);
+		Assert.True(Controller._gameOver);
+		Assert.Single(Host.Printed, line => line.Contains("on Drank_kills"));
+	}
+
+	[Fact]
+	public void J5_BoostPickupAndButton()
+	{
+		Play.Start(1);
+		Host.Run(8.1f);
+		GameObject pickup = (GameObject)Object.Instantiate(Controller.environmentStyle.BoostPickup, GameObject.Find("PlayerCar").transform.position, Quaternion.identity);
+		Host.Run(0.1f);
+		Assert.False(pickup);
+		Assert.Equal(5, Player.BoostCount);
+		Assert.Equal("boost5", Play.Get<MeshRenderer>("BoostCounter").sharedMaterial.mainTexture.name);
+		GameObject indicator = Host.Objects.Concat(new[] { GameObject.Find("PickupIndicator") }).First(g => g.name == "PickupIndicator");
+		int shown = 0;
+		for (int i = 0; i < 8; i++) { Host.Run(0.1f); shown += GameObject.Find("BoostIndicator") ? 1 : 0; }
+		Assert.InRange(shown, 2, 6);
+		float z = Play.Z("PlayerCar");
+		Host.Press(GameObject.Find("BoostButton"), true);
+		Assert.True(Player.boostTrail.enabled);
+		Host.Run(2);
+		Assert.True(Play.Z("PlayerCar") - z > 2 * (Player.forwardSpeed + 30));
+		Assert.Equal(3, Player.BoostCount);
+		Host.Press(GameObject.Find("BoostButton"), false);
+		Assert.False(Player.boostTrail.enabled);
+		Host.Run(2);
+		Assert.Equal(3, Player.BoostCount);
+	}
+
+	[Fact]
+	public void BoostNeedsCanBoostAndBoostsLeft_AndStopsAtTheMaximum()
+	{
+		Play.Start(1);
+		Host.Run(8.1f);
+		Player.addBoost(25);
+		Assert.Equal(Player.MaxBoost, Player.BoostCount);
+		Player.isBoosting = true;
+		Player.canBoost = false;
+		Host.Run(2);
+		Assert.Equal(Player.MaxBoost, Player.BoostCount);
+		Player.canBoost = true;
+		Player.BoostCount = 1;
+		Host.Run(3);
+		Assert.Equal(0, Player.BoostCount);
+		float z = Play.Z("PlayerCar");
+		Host.Run(1);
+		Assert.Equal(Player.forwardSpeed, Play.Z("PlayerCar") - z, 0);
+	}
+
+	[Fact]
+	public void J6_HealthPickupAddsPercentCappedAtMax()
+	{
+		Play.Start(1);
+		Host.Run(8.1f);
+		Player.Health = 20;
+		GameObject pickup = Host.Objects.First(g => g.name == "HealthPickup");
+		pickup.transform.position = GameObject.Find("PlayerCar").transform.position;
+		Host.Run(0.1f);
+		Assert.False(pickup);
+		Assert.Equal(70, Player.Health);
+		Assert.Equal(0.7f, GameObject.Find("HealthBar").transform.localScale.y, 3);
+		Assert.True(GameObject.Find("HealthIndicator") || Play.Count("HealthIndicator") == 0);
+		Player.addHealthPercent(0.5f);
+		Assert.Equal(100, Player.Health);
+	}
+
+	[Fact]
+	public void J7_TimeGateMakesACheckpointAndIsRemovedBehindTheRoad()
+	{
+		Play.Start(1);
+		Host.Run(15);
+		Assert.Equal(1, Play.Count("Checkpoint"));
+		Host.Run(1.2f);
+		Assert.Equal(0, Play.Count("Checkpoint"));
+		Assert.True(GameObject.Find("TimeGate"));
+		Host.Run(6);
+		Assert.False(GameObject.Find("TimeGate"));
+	}
+
+	[Fact]
+	public void J8_PauseFreezesTimeAndContinueRestoresIt()
+	{
+		Play.Start(1);
+		Host.Run(8.5f);
+		Play.TapButton("");
+		Host.Run(0.1f);
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(Play.Drew("Label \"PAUSED\"") && Play.Drew("Button \"Main Menu\"") && Play.Drew("Button \"Achievements\""));
+		float z = Play.Z("PlayerCar");
+		Host.Run(1);
+		Assert.Equal(z, Play.Z("PlayerCar"));
+		Play.TapButton("Continue");
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(Play.Get<GameGUI>(". GameController").showGUI);
+		Host.Run(0.5f);
+		Assert.True(Play.Z("PlayerCar") > z);
+		Assert.True(Play.Drew("Texture \"\" [pause]"));
+	}
+
+	static string[] plates = { "SPLATTRD", "2BAD4YOU", "ROADKILL", "YOU LOSE", "CREM8TED", "BIT DUST", "MASSACRE", "DEPARTED", "DONE FOR", "6FTUNDER", "FINISHED", "INCINR8D", "D3ADL4ST", "MAKERMET", "CADAVERD", "CUINHELL", "WNTBMISD", "NURGRAVE", "CEASE2B", "URHISTRY", "D3CE4SED", "FFFUUUUU", "SNUFTOUT", "DSNTGR8D", "VAN1SHED", "PERMABAN", "EPICFAIL", "KAB00M" };
+
+	[Fact]
+	public void J9_GameOverFreezesTheRunAndSavesIt()
+	{
+		Play.Start(1);
+		Host.Run(9);
+		for (int i = 0; i < 4; i++) Play.Crash();
+		float distance = Controller.GetDistance();
+		Host.Run(1);
+		Assert.Equal(distance, Controller.GetDistance());
+		Assert.Equal(400, Controller.GetScore());
+		Assert.Contains(Host.Drawn, line => plates.Any(p => line.StartsWith("Label \"" + p + "\"")));
+		Assert.True(Play.Drew("Distance: \\n" + distance + " Miles") && Play.Drew("Earnings:\\n$400") && Play.Drew("Total Cash:"));
+		Assert.Equal(400, PlayerPrefs.GetInt("PlayerCash"));
+		Assert.Equal(400, PlayerPrefs.GetInt("PlayerHighScore"));
+		Assert.True(Play.Said("score 0 on Drank_score") && Play.Said("score 4 on Drank_kills") && Play.Said("score " + (int)(distance * 100) + " on Drank_distance"));
+		GameOverGUI gameOver = Play.Get<GameOverGUI>(". GameController");
+		gameOver.outOfTime = true;
+		gameOver.ShowGameOver();
+		Host.Run(0.1f);
+		Assert.True(Play.Drew("Label \"OUTATIME\""));
+		Assert.Equal(800, PlayerPrefs.GetInt("PlayerCash"));
+		Host.LoadLevel(1);
+		Host.Run(8.1f);
+		Assert.Equal(400, Controller.highScoreRoller.number);
+	}
+
+	[Fact]
+	public void J10_GameOverButtons()
+	{
+		Play.Start(1, free: true);
+		Host.Run(9);
+		for (int i = 0; i < 4; i++) Play.Crash();
+		Host.Run(1);
+		Play.TapButton("Achievements");
+		Assert.True(Play.Said("player signed in") && Play.Said("GameCenter: achievements ["));
+		Play.TapButton("");
+		Assert.False(Play.Said("Facebook"));
+		Play.TapButton("Main Menu");
+		Assert.True(Play.Said("banner removed"));
+		Host.Run(1.5f);
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.False(GameObject.Find("Fade"));
+
+		Play.Start(1);
+		Host.Run(9);
+		for (int i = 0; i < 4; i++) Play.Crash();
+		Host.Run(1);
+		Play.TapButton("");
+		Assert.True(Play.Said("Facebook: post \"Drove " + Mathf.Round(Controller.GetDistance() * 10) / 10 + " miles"));
+		Play.TapButton("Try Again!");
+		Host.Run(1.5f);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.False(Controller._gameOver);
+		Assert.Equal(0, Play.Z("PlayerCar"));
+	}
+
+	[Fact]
+	public void J17_ScoreRollerRollsToTheScore()
+	{
+		Play.Start(1);
+		Host.Run(0.1f);
+		Play.Get<GlobalScore>("GlobalScore").Score = 407;
+		Host.Step(1f / 30);
+		Assert.Equal("000016", Play.RollerDigits("ScoreRoller"));
+		Host.Run(3);
+		Assert.Equal("000407", Play.RollerDigits("ScoreRoller"));
+	}
+
+	[Fact]
+	public void J18_LayoutFollowsTheDevice()
+	{
+		Play.Start(1, width: 1024, height: 768);
+		Host.Run(8.1f);
+		Assert.Equal(11.2f, Play.Get<Camera>("GUICamera").orthographicSize);
+		Assert.Equal("font-iPad", GUI.skin.font.name);
+		Assert.Equal(76.8f, GameObject.Find("Billboard").guiTexture.pixelInset.height, 3);
+		Assert.Equal(new Rect(21.3f, 48, 213.3f, 106.7f).ToString(), GameObject.Find("HudFrame").guiTexture.pixelInset.ToString());
+		Assert.True(Play.Drew("Button \"\" at (0, 0, 102.4 x 115.2)"));
+		Assert.Equal(1, GameObject.Find("SpeedPanel").transform.localScale.x);
+
+		Play.Start(1, width: 960, height: 640);
+		Host.Run(0.1f);
+		Assert.Equal(2, Play.Get<GameGUI>(". GameController").scaleFactor);
+		Assert.Equal(10, Play.Get<Camera>("GUICamera").orthographicSize);
+		Assert.Equal(1.756134f, GameObject.Find("BoostButton").transform.localPosition.y);
+		Assert.Equal(0.89f, GameObject.Find("SpeedPanel").transform.localScale.x);
+	}
+
+	[Fact]
+	public void J20_SceneryMoves()
+	{
+		Play.Start(1);
+		Host.Run(9);
+		Assert.True(Play.Said("Sound: horn plays on Horn"));
+		Assert.Equal(Play.Z("PlayerCar"), Play.Z("Main Camera"));
+		Assert.Equal(0.5f, Play.Get<MeshRenderer>("Sign").material.color.a);
+		Vector3 toCar = GameObject.Find("PlayerCar").transform.position - GameObject.Find("Spectator").transform.position;
+		Vector3 facing = GameObject.Find("Spectator").transform.forward;
+		Assert.Equal(0, (facing - toCar.normalized).magnitude, 3);
+		Assert.NotEqual(Quaternion.identity, GameObject.Find("Arrow").transform.rotation);
+	}
+
+	[Fact]
+	public void J22_ObjectPoolHandsOutInTurn()
+	{
+		Play.Start(1);
+		Host.Run(0.1f);
+		ObjectPool pool = Play.Get<ObjectPool>("NPCPool");
+		GameObject first = pool.Instantiate(new Vector3(1, 2, 3), Quaternion.identity);
+		Assert.True(first.active);
+		Assert.Equal(new Vector3(1, 2, 3), first.transform.position);
+		for (int i = 1; i < pool.poolSize; i++) Assert.NotSame(first, pool.NextObject());
+		Assert.Same(first, pool.NextObject());
+		pool.Reload();
+		Host.Run(0.1f);
+		Assert.False(first);
+		Assert.Equal(pool.poolSize, Host.Objects.Count(g => g.name == "NPC") + (pool.poolSize - Play.Count("NPC")));
+		Assert.NotNull(pool.Instantiate());
+		pool.Clear();
+		Assert.Null(pool.Instantiate());
+	}
+
+	[Fact]
+	public void LanesSpanTheRoadsWidth()
+	{
+		Play.Start(1);
+		Host.Run(0.1f);
+		RoadSectionController road = Controller.environmentStyle.chunks[0];
+		Assert.Equal(new[] { -12f, -6f, 0f, 6f, 12f }, Enumerable.Range(0, 5).Select(road.getLaneXPos));
+		road.laneCount = 3;
+		Assert.Equal(-10, road.getLaneXPos(0));
+	}
+}

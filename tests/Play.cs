@@ -1,0 +1,64 @@
+// Starts the levels as the start does, each test in a fresh user data folder, with the ad server's stand-in.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+	public static readonly string Files = Path.Combine(AppContext.BaseDirectory, "adserver");
+	public static readonly AdServer Server = new AdServer(Files);
+	public static string Data;
+
+	public static void Start(int level, bool free = false, int width = 480, int height = 320, bool newData = true)
+	{
+		Host.Reset();
+		GameCenterBinding.Reset();
+		Host.Out = TextWriter.Null;
+		Screen.width = width;
+		Screen.height = height;
+		UnityEngine.Random.seed = 1;
+		Input.acceleration = Vector3.zero;
+		Levels.Free = free;
+		if (newData) Data = Directory.CreateTempSubdirectory().FullName;
+		Application.dataPath = Path.Combine(Data, "Game.app", "Data");
+		Server.Folder = Files;
+		Server.UseAsProxy();
+		Levels.Register();
+		Host.LoadLevel(level);
+	}
+
+	public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+	public static bool Said(string text) { return Host.Printed.Any(line => line.Contains(text)); }
+	public static int Count(string name) { return Host.Objects.Count(g => g.name == name); }
+	public static bool Drew(string text) { return Host.Drawn.Any(line => line.Contains(text)); }
+	public static float Z(string name) { return GameObject.Find(name).transform.position.z; }
+
+	/// <summary>Taps the centre of the GUI button drawn with this text in the last frame.</summary>
+	public static void TapButton(string text)
+	{
+		string line = Host.Drawn.First(l => l.StartsWith("Button \"" + text + "\""));
+		float[] r = line.Substring(line.IndexOf(" at (") + 5).Split(new[] { ", ", " x ", ")" }, StringSplitOptions.RemoveEmptyEntries).Take(4).Select(float.Parse).ToArray();
+		Host.Tap(r[0] + r[2] / 2, r[1] + r[3] / 2);
+		Host.Step(1f / 30);
+	}
+
+	/// <summary>The digits that a NumberRoller's texture coordinates show.</summary>
+	public static string RollerDigits(string name)
+	{
+		Vector2[] uv = Get<MeshFilter>(name).mesh.uv;
+		return string.Concat(Enumerable.Range(0, uv.Length / 4).Select(i => (int)Math.Round((1 - uv[i * 4 + 2].y) * 10)));
+	}
+
+	/// <summary>Drives into a traffic car put just ahead of the player.</summary>
+	public static GameObject Crash()
+	{
+		GameObject car = (GameObject)UnityEngine.Object.Instantiate(Get<GameController>(". GameController").environmentStyle.trafficCars[0]);
+		car.transform.position = GameObject.Find("PlayerCar").transform.position + new Vector3(0, 0, 3);
+		Host.Run(0.2f);
+		return car;
+	}
+}
