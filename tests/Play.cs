@@ -2,6 +2,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +31,26 @@ public static class Play
 		Server.UseAsProxy();
 		Levels.Register();
 		Host.LoadLevel(level);
+	}
+
+	/// <summary>Serves a changed copy of the server's files.</summary>
+	public static void ServeFrom(Action<string> change)
+	{
+		string folder = Directory.CreateTempSubdirectory().FullName;
+		foreach (string file in Directory.GetFiles(Files)) File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+		change(folder);
+		Server.Folder = folder;
+		Server.UseAsProxy();
+	}
+
+	/// <summary>Points the proxy setting at a closed port.</summary>
+	public static void ServerDown()
+	{
+		TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+		closed.Start();
+		int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+		closed.Stop();
+		System.Net.Http.HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
 	}
 
 	public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
