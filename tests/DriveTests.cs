@@ -12,6 +12,7 @@ public class DriveTests
 	public void J1_DriveLaysRoadsAndStartsAfterEightSeconds()
 	{
 		Play.Start(1);
+		PlayerPrefs.SetInt("PlayCount", 19);
 		Host.Run(7.9f);
 		Assert.Equal(new[] { 0f, 100f, 200f, 300f }, Host.Objects.Where(g => g.name == "Road").Select(g => g.transform.position.z).OrderBy(z => z));
 		Assert.Equal(0, Play.Z("PlayerCar"));
@@ -21,7 +22,7 @@ public class DriveTests
 		Assert.True(Play.Get<GameGUI>(". GameController").showGUI);
 		Assert.True(Play.Said("TiltHint plays") && Play.Said("BoostHint plays"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Play Times"));
-		Assert.Equal(1, PlayerPrefs.GetInt("PlayCount"));
+		Assert.True(Play.Said("achievement Drank_plays20"));
 		Host.Run(10);
 		string distance = Play.Get<TextMesh>("DistanceText").text;
 		Assert.Matches(new Regex(@"^\d+\.\d\d MI$"), distance);
@@ -71,8 +72,10 @@ public class DriveTests
 		Assert.False(front);
 		GameObject tree = Host.Objects.First(g => g.name == "Tree");
 		tree.transform.position = new Vector3(0, 0, 401);
+		GameObject pickup = (GameObject)Object.Instantiate(Controller.environmentStyle.BoostPickup, new Vector3(0, 5, 401), Quaternion.identity);
 		Host.Run(3.1f);
 		Assert.False(tree.active);
+		Assert.False(pickup);
 	}
 
 	[Fact]
@@ -110,10 +113,7 @@ public class DriveTests
 		Assert.False(pickup);
 		Assert.Equal(5, Player.BoostCount);
 		Assert.Equal("boost5", Play.Get<MeshRenderer>("BoostCounter").sharedMaterial.mainTexture.name);
-		GameObject indicator = Host.Objects.Concat(new[] { GameObject.Find("PickupIndicator") }).First(g => g.name == "PickupIndicator");
-		int shown = 0;
-		for (int i = 0; i < 8; i++) { Host.Run(0.1f); shown += GameObject.Find("BoostIndicator") ? 1 : 0; }
-		Assert.InRange(shown, 2, 6);
+		Assert.True(Play.Blinks("BoostIndicator"));
 		float z = Play.Z("PlayerCar");
 		Host.Press(GameObject.Find("BoostButton"), true);
 		Assert.True(Player.boostTrail.enabled);
@@ -158,7 +158,7 @@ public class DriveTests
 		Assert.False(pickup);
 		Assert.Equal(70, Player.Health);
 		Assert.Equal(0.7f, GameObject.Find("HealthBar").transform.localScale.y, 3);
-		Assert.True(GameObject.Find("HealthIndicator") || Play.Count("HealthIndicator") == 0);
+		Assert.True(Play.Blinks("HealthIndicator"));
 		Player.addHealthPercent(0.5f);
 		Assert.Equal(100, Player.Health);
 	}
@@ -314,8 +314,7 @@ public class DriveTests
 		pool.Reload();
 		Host.Run(0.1f);
 		Assert.False(first);
-		Assert.Equal(pool.poolSize, Host.Objects.Count(g => g.name == "NPC") + (pool.poolSize - Play.Count("NPC")));
-		Assert.NotNull(pool.Instantiate());
+		Assert.True(pool.Instantiate());
 		pool.Clear();
 		Assert.Null(pool.Instantiate());
 	}

@@ -59,6 +59,14 @@ public static class Play
 	public static bool Drew(string text) { return Host.Drawn.Any(line => line.Contains(text)); }
 	public static float Z(string name) { return GameObject.Find(name).transform.position.z; }
 
+	/// <summary>Whether the object is shown in some of the next eight tenths of a second and hidden in others.</summary>
+	public static bool Blinks(string name)
+	{
+		int shown = 0;
+		for (int i = 0; i < 8; i++) { Host.Run(0.1f); shown += GameObject.Find(name) ? 1 : 0; }
+		return shown > 1 && shown < 7;
+	}
+
 	/// <summary>Taps the centre of the GUI button drawn with this text in the last frame.</summary>
 	public static void TapButton(string text)
 	{
