@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 
 /// <summary>
@@ -14,7 +13,7 @@ public class DrankSongCache : MonoBehaviour {
 	public WWW currentDownload;
 	
 	void Start () {
-		if(PendingSongs().Count > 0)
+		if(PendingSongs().Length > 0)
 			newSongScreen.SendMessage("ShowAnnouncementScreen");
 	}
 	
@@ -22,8 +21,8 @@ public class DrankSongCache : MonoBehaviour {
 		return AA_Utility.GetFilePath(Path.GetFileName(new System.Uri(url).AbsolutePath));
 	}
 	
-	List<string> PendingSongs() {
-		return new List<string>(System.Array.FindAll(songURLs, url => !File.Exists(SongFile(url))));
+	string[] PendingSongs() {
+		return System.Array.FindAll(songURLs, url => !File.Exists(SongFile(url)));
 	}
 	
 	public IEnumerator DownloadPendingSongs() {

@@ -124,7 +124,7 @@ namespace UnityEngine
 				.FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t));
 		}
 
-		internal static MethodInfo Method(Type type, string name, object value)
+		internal static MethodInfo Method(Type type, string name)
 		{
 			if (!methods.TryGetValue((type, name), out MethodInfo m))
 			{
@@ -141,7 +141,7 @@ namespace UnityEngine
 		static bool Call(Component target, string name, object value, out object result)
 		{
 			result = null;
-			MethodInfo m = Method(target.GetType(), name, value);
+			MethodInfo m = Method(target.GetType(), name);
 			if (m == null) return false;
 			ParameterInfo[] ps = m.GetParameters();
 			object arg = ps.Length == 1 && value != null && !ps[0].ParameterType.IsInstanceOfType(value)

@@ -135,7 +135,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return Host.StartRoutine(this, (IEnumerator)Host.Method(GetType(), methodName, null).Invoke(this, null), methodName);
+			return Host.StartRoutine(this, (IEnumerator)Host.Method(GetType(), methodName).Invoke(this, null), methodName);
 		}
 		public void StopCoroutine(string methodName)
 		{
