@@ -79,15 +79,20 @@ public static class Program
 		{
 			TextMesh text = g.GetComponent<TextMesh>();
 			if (text) Console.WriteLine("  text " + g.name + ": \"" + text.text + "\"");
-			NumberRoller roller = g.GetComponent<NumberRoller>();
 			MeshFilter digits = g.GetComponent<MeshFilter>();
-			if (roller && digits && digits.mesh.uv != null)
-				Console.WriteLine("  roller " + g.name + ": " + string.Concat(Enumerable.Range(0, digits.mesh.uv.Length / 4).Select(i => (int)Math.Round((1 - digits.mesh.uv[i * 4 + 2].y) * 10))));
+			if (g.GetComponent<NumberRoller>() && digits && digits.mesh.uv != null)
+				Console.WriteLine("  roller " + g.name + ": " + RollerDigits(digits.mesh));
 			else if (g.renderer && g.renderer.enabled)
 				Console.WriteLine("  object " + g.name + " at " + g.transform.position + " scale " + g.transform.localScale + Texture(g.renderer.sharedMaterial ? g.renderer.sharedMaterial.mainTexture : null));
 			GUITexture gui = g.guiTexture;
 			if (gui) Console.WriteLine("  gui texture " + g.name + " inset " + gui.pixelInset + " alpha " + gui.color.a.ToString("0.00") + Texture(gui.texture));
 		}
+	}
+
+	/// <summary>The digits that a NumberRoller's texture coordinates show.</summary>
+	public static string RollerDigits(Mesh mesh)
+	{
+		return string.Concat(Enumerable.Range(0, mesh.uv.Length / 4).Select(i => (int)Math.Round((1 - mesh.uv[i * 4 + 2].y) * 10)));
 	}
 
 	static string Texture(Texture t) { return t ? " texture " + t.name + " " + t.width + "x" + t.height : ""; }

@@ -261,9 +261,9 @@ public class DriveTests
 		Host.Run(0.1f);
 		Play.Get<GlobalScore>("GlobalScore").Score = 407;
 		Host.Step(1f / 30);
-		Assert.Equal("000016", Play.RollerDigits("ScoreRoller"));
+		Assert.Equal("000016", Program.RollerDigits(Play.Get<MeshFilter>("ScoreRoller").mesh));
 		Host.Run(3);
-		Assert.Equal("000407", Play.RollerDigits("ScoreRoller"));
+		Assert.Equal("000407", Program.RollerDigits(Play.Get<MeshFilter>("ScoreRoller").mesh));
 	}
 
 	[Fact]

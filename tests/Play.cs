@@ -76,13 +76,6 @@ public static class Play
 		Host.Step(1f / 30);
 	}
 
-	/// <summary>The digits that a NumberRoller's texture coordinates show.</summary>
-	public static string RollerDigits(string name)
-	{
-		Vector2[] uv = Get<MeshFilter>(name).mesh.uv;
-		return string.Concat(Enumerable.Range(0, uv.Length / 4).Select(i => (int)Math.Round((1 - uv[i * 4 + 2].y) * 10)));
-	}
-
 	/// <summary>Drives into a traffic car put just ahead of the player.</summary>
 	public static GameObject Crash()
 	{

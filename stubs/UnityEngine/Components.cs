@@ -1,7 +1,6 @@
 // Plain stand-in for the game engine: placeholder assets and components that keep what is set on them.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -160,7 +159,7 @@ namespace UnityEngine
 	{
 		public float length;
 		internal List<AnimationEvent> events = new List<AnimationEvent>();
-		public void AddEvent(AnimationEvent e) { events.Add(e); }
+		public void AddEvent(AnimationEvent e) { events.Add(e); events.Sort((a, b) => a.time.CompareTo(b.time)); }
 	}
 
 	/// <summary>Plays clips by name; a clip's events call their method by SendMessage at their time.</summary>
@@ -195,9 +194,8 @@ namespace UnityEngine
 			if (playing == null) return;
 			AnimationClip c = playing;
 			playTime += seconds;
-			List<AnimationEvent> due = c.events.OrderBy(e => e.time).ToList();
-			while (playing == c && nextEvent < due.Count && due[nextEvent].time <= playTime)
-				gameObject.SendMessage(due[nextEvent++].functionName, null, SendMessageOptions.RequireReceiver);
+			while (playing == c && nextEvent < c.events.Count && c.events[nextEvent].time <= playTime)
+				gameObject.SendMessage(c.events[nextEvent++].functionName, null, SendMessageOptions.RequireReceiver);
 			if (playing == c && playTime >= c.length) playing = null;
 		}
 	}
