@@ -78,7 +78,7 @@ namespace UnityEngine
 				if (b.started || !Alive(b)) continue;
 				b.started = true;
 				if (b is Animation a) { if (a.playAutomatically && a.clip != null) a.Play(); }
-				else if (Call(b, "Start", null, out object result) && result is IEnumerator e) Host.StartRoutine((MonoBehaviour)b, e, null);
+				else if (Call(b, "Start", null, out object result) && result is IEnumerator e) StartRoutine((MonoBehaviour)b, e, null);
 			}
 			Phase("Update");
 			foreach (Coroutine r in routines.ToList()) if (Alive(r.owner) && Ready(r)) Advance(r);
@@ -98,10 +98,12 @@ namespace UnityEngine
 			for (float t = 0; t < seconds - step / 2; t += step) Step(step);
 		}
 
+		/// <summary>The components of the scene's active objects.</summary>
+		static IEnumerable<Component> Components() { return scene.Where(g => g.selfActive).SelectMany(g => g.components); }
+
 		static List<Behaviour> Live(bool startedOnly)
 		{
-			return scene.Where(g => g.selfActive).SelectMany(g => g.components).OfType<Behaviour>()
-				.Where(b => b.enabled && (b.started || !startedOnly)).ToList();
+			return Components().OfType<Behaviour>().Where(b => b.enabled && (b.started || !startedOnly)).ToList();
 		}
 
 		static bool Alive(Component c) { return c && c.gameObject && c.gameObject.selfActive && c.gameObject.inScene; }
@@ -192,7 +194,7 @@ namespace UnityEngine
 			return Alive(c) && c.enabled;
 		}
 
-		internal static List<Collider> Colliders() { return scene.Where(g => g.selfActive).SelectMany(g => g.components).OfType<Collider>().ToList(); }
+		internal static List<Collider> Colliders() { return Components().OfType<Collider>().ToList(); }
 
 		static void Contacts()
 		{
