@@ -107,9 +107,22 @@ public class DriveTests
 	public void J5_BoostPickupAndButton()
 	{
 		Play.Start(1);
-		Host.Run(8.1f);
-		GameObject pickup = (GameObject)Object.Instantiate(Controller.environmentStyle.BoostPickup, GameObject.Find("PlayerCar").transform.position, Quaternion.identity);
+		Host.Run(15.8f);
+		// The 16 s pickup drops onto a traffic car that stands across the lanes where it falls.
+		GameObject car = (GameObject)Object.Instantiate(Controller.environmentStyle.trafficCars[0]);
+		car.GetComponent<CarScript>().enabled = false;
+		car.transform.localScale = new Vector3(30, 2, 4);
+		while (Play.Count("BoostPickup") == 0)
+		{
+			car.transform.position = new Vector3(0, 4.2f, Host.Objects.Where(g => g.name == "Road").Select(g => g.transform.position.z).OrderByDescending(z => z).ElementAt(1) - 10);
+			Host.Step(1f / 30);
+		}
 		Host.Run(0.1f);
+		GameObject pickup = GameObject.Find("BoostPickup");
+		Assert.True(pickup);
+		Object.Destroy(car);
+		pickup.transform.position = GameObject.Find("PlayerCar").transform.position + new Vector3(0, 0.8f, 6);
+		Host.Run(0.2f);
 		Assert.False(pickup);
 		Assert.Equal(5, Player.BoostCount);
 		Assert.Equal("boost5", Play.Get<MeshRenderer>("BoostCounter").sharedMaterial.mainTexture.name);

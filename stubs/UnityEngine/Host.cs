@@ -66,27 +66,29 @@ namespace UnityEngine
 
 		public static void Press(GameObject g, bool down) { CallAll(g, down ? "OnMouseDown" : "OnMouseUp", null); }
 
-		/// <summary>One frame: Start, Update, coroutines, LateUpdate, OnGUI, contacts, animation events, destroys.</summary>
+		/// <summary>One frame: Start, contacts, Update, coroutines, LateUpdate, OnGUI, animation events, destroys.</summary>
 		public static void Step(float seconds)
 		{
 			frame++;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += seconds;
-			foreach (Behaviour b in Live(false))
-			{
-				if (b.started || !Alive(b)) continue;
-				b.started = true;
-				if (b is Animation a) { if (a.playAutomatically && a.clip != null) a.Play(); }
-				else if (Call(b, "Start", null, out object result) && result is IEnumerator e) StartRoutine((MonoBehaviour)b, e, null);
-			}
+			// Objects made by a Start are started too, so that every object has started before its contacts.
+			for (List<Behaviour> fresh; (fresh = Live(false).Where(b => !b.started && Alive(b)).ToList()).Count > 0;)
+				foreach (Behaviour b in fresh)
+				{
+					if (b.started || !Alive(b)) continue;
+					b.started = true;
+					if (b is Animation a) { if (a.playAutomatically && a.clip != null) a.Play(); }
+					else if (Call(b, "Start", null, out object result) && result is IEnumerator e) StartRoutine((MonoBehaviour)b, e, null);
+				}
+			Contacts();
 			Phase("Update");
 			foreach (Coroutine r in routines.ToList()) if (Alive(r.owner) && Ready(r)) Advance(r);
 			Phase("LateUpdate");
 			Drawn.Clear();
 			Phase("OnGUI");
 			taps.Clear();
-			Contacts();
 			foreach (Animation a in Live(true).OfType<Animation>()) a.Advance(Time.deltaTime);
 			foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
 			destroyQueue.Clear();
