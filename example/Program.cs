@@ -83,7 +83,11 @@ public static class Program
 			if (g.GetComponent<NumberRoller>() && digits && digits.mesh.uv != null)
 				Console.WriteLine("  roller " + g.name + ": " + RollerDigits(digits.mesh));
 			else if (g.renderer && g.renderer.enabled)
-				Console.WriteLine("  object " + g.name + " at " + g.transform.position + " scale " + g.transform.localScale + Texture(g.renderer.sharedMaterial ? g.renderer.sharedMaterial.mainTexture : null));
+			{
+				Material material = g.renderer.sharedMaterial;
+				Console.WriteLine("  object " + g.name + " at " + g.transform.position + " scale " + g.transform.localScale + " facing " + g.transform.forward
+					+ (material ? " alpha " + material.color.a.ToString("0.00") : "") + Texture(material ? material.mainTexture : null));
+			}
 			GUITexture gui = g.guiTexture;
 			if (gui) Console.WriteLine("  gui texture " + g.name + " inset " + gui.pixelInset + " alpha " + gui.color.a.ToString("0.00") + Texture(gui.texture));
 		}

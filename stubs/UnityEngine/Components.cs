@@ -86,7 +86,7 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public int emitted;
-		public void Emit() { emitted++; }
+		public void Emit() { emitted++; Host.Print("Particles: emitted on " + name); }
 	}
 
 	public class AudioSource : Behaviour
