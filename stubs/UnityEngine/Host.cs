@@ -77,7 +77,7 @@ namespace UnityEngine
 			for (List<Behaviour> fresh; (fresh = Live(false).Where(b => !b.started && Alive(b)).ToList()).Count > 0;)
 				foreach (Behaviour b in fresh)
 				{
-					if (b.started || !Alive(b)) continue;
+					if (!Alive(b)) continue;
 					b.started = true;
 					if (b is Animation a) { if (a.playAutomatically && a.clip != null) a.Play(); }
 					else if (Call(b, "Start", null, out object result) && result is IEnumerator e) StartRoutine((MonoBehaviour)b, e, null);
