@@ -112,7 +112,7 @@ public class DriveTests
 		GameObject car = (GameObject)Object.Instantiate(Controller.environmentStyle.trafficCars[0]);
 		car.GetComponent<CarScript>().enabled = false;
 		car.transform.localScale = new Vector3(30, 2, 4);
-		while (Play.Count("BoostPickup") == 0)
+		for (int frame = 0; frame < 30 && Play.Count("BoostPickup") == 0; frame++)
 		{
 			car.transform.position = new Vector3(0, 4.2f, Host.Objects.Where(g => g.name == "Road").Select(g => g.transform.position.z).OrderByDescending(z => z).ElementAt(1) - 10);
 			Host.Step(1f / 30);
