@@ -73,7 +73,7 @@ public static class Program
 	/// <summary>The GUI drawn in the last frame, the texts, and the objects that are drawn.</summary>
 	static void Show()
 	{
-		Console.WriteLine("screen at " + Time.time.ToString("0.00") + " s, level " + Application.loadedLevel + ", time scale " + Time.timeScale);
+		Console.WriteLine("screen at " + Time.time.ToString("0.00") + " s, level " + Application.loadedLevel + ", time scale " + Time.timeScale + ", sleep timeout " + Screen.sleepTimeout);
 		foreach (string drawn in Host.Drawn) Console.WriteLine("  GUI " + drawn);
 		foreach (GameObject g in Host.Objects)
 		{

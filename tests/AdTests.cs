@@ -60,6 +60,16 @@ public class AdTests
 		Host.Run(0.1f);
 		Assert.Equal("AA_Ad7.png", AskForBoardAd());
 		Assert.Equal(250, GameObject.Find("AdBoard").renderer.material.mainTexture.height);
+
+		Play.Start(0);
+		AdAnywhereManager manager = Play.Get<AdAnywhereManager>("AdAnywhereManager");
+		manager.alreadyWaited = true;
+		manager.RequestAd(GameObject.Find("AdBoard"), AA_AdFormat.Banner300x250);
+		Host.Step(1f / 30);
+		Host.Step(1f / 30);
+		Object.Destroy(GameObject.Find("AdBoard"));
+		Host.Run(0.2f);
+		Assert.Equal(0, manager.GetComponent<AdAnywhereAdCache>().GetAdIndex(7));
 	}
 
 	[Fact]
@@ -128,5 +138,7 @@ public class AdTests
 		Assert.Equal("miles 12\r\n", AA_Utility.ReadDataFromFile("save.txt"));
 		Assert.Equal("", AA_Utility.ReadDataFromFile("missing.txt"));
 		Assert.Equal("file://" + Path.Combine(Play.Data, "Documents", "x.png"), AA_Utility.GetFilePathWWW("x.png"));
+		Application.platform = RuntimePlatform.Android;
+		Assert.Equal(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/x.png", AA_Utility.GetFilePath("x.png"));
 	}
 }

@@ -23,6 +23,7 @@ public class DriveTests
 		Assert.True(Play.Said("TiltHint plays") && Play.Said("BoostHint plays"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Play Times"));
 		Assert.True(Play.Said("achievement Drank_plays20"));
+		Assert.Equal(-1, Screen.sleepTimeout);
 		Host.Run(10);
 		string distance = Play.Get<TextMesh>("DistanceText").text;
 		Assert.Matches(new Regex(@"^\d+\.\d\d MI$"), distance);
@@ -30,6 +31,11 @@ public class DriveTests
 		Assert.Contains(Host.Objects.Where(g => g.name == "Road"), g => g.transform.position.z >= 700);
 		Assert.DoesNotContain(Host.Objects.Where(g => g.name == "Road"), g => g.transform.position.z < 400);
 		Assert.Contains(Host.Objects, g => g.name == "TrafficCar");
+
+		PlayerPrefs.SetInt("PlayCount", 99);
+		Host.LoadLevel(1);
+		Host.Run(8.1f);
+		Assert.True(Play.Said("achievement Drank_plays50") && Play.Said("achievement Drank_plays100"));
 	}
 
 	[Fact]
@@ -203,6 +209,7 @@ public class DriveTests
 		Assert.Equal(z, Play.Z("PlayerCar"));
 		Play.TapButton("Continue");
 		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(-1, Screen.sleepTimeout);
 		Assert.True(Play.Get<GameGUI>(". GameController").showGUI);
 		Host.Run(0.5f);
 		Assert.True(Play.Z("PlayerCar") > z);
@@ -277,6 +284,9 @@ public class DriveTests
 		Assert.Equal("000016", Program.RollerDigits(Play.Get<MeshFilter>("ScoreRoller").mesh));
 		Host.Run(3);
 		Assert.Equal("000407", Program.RollerDigits(Play.Get<MeshFilter>("ScoreRoller").mesh));
+		Play.Get<GlobalScore>("GlobalScore").Score = 1234567;
+		Host.Run(10);
+		Assert.Equal("234567", Program.RollerDigits(Play.Get<MeshFilter>("ScoreRoller").mesh));
 	}
 
 	[Fact]

@@ -47,6 +47,9 @@ public class MenuTests
 		music.Play();
 		Assert.Equal(2, music.orderedPlaylist.Count);
 		Assert.NotSame(music.orderedPlaylist[0], music.orderedPlaylist[1]);
+		Host.Printed.Clear();
+		Host.Run(44);
+		Assert.Single(Host.Printed, line => line.Contains("MusicFadeOut"));
 	}
 
 	[Fact]

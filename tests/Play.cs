@@ -25,6 +25,7 @@ public static class Play
 		UnityEngine.Random.seed = 1;
 		Input.acceleration = Vector3.zero;
 		Levels.Free = free;
+		Application.platform = RuntimePlatform.IPhonePlayer;
 		if (newData) Data = Directory.CreateTempSubdirectory().FullName;
 		Application.dataPath = Path.Combine(Data, "Game.app", "Data");
 		Server.Folder = Files;

@@ -26,7 +26,7 @@ public static class AA_Utility
         {
 			// Android and iOS roots get no applicationName folder; only Windows and the fallback
 			// branch add one.
-			rootPath = System.Environment.GetFolderPath (System.Environment.SpecialFolder.MyDocuments);
+			rootPath = System.Environment.GetFolderPath (System.Environment.SpecialFolder.MyDocuments) + "/";
         }
 		// for iOS only!
 		else if (Application.platform == RuntimePlatform.IPhonePlayer)

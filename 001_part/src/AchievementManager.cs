@@ -24,11 +24,11 @@ public static string gameID = "Drank";
         }
         if (plays>=50)
         {
-            GameCenterBinding.reportAchievement (gameID+"_score50", 100);
+            GameCenterBinding.reportAchievement (gameID+"_plays50", 100);
         }
         if (plays>=100)
         {
-            GameCenterBinding.reportAchievement (gameID+"_score100", 100);
+            GameCenterBinding.reportAchievement (gameID+"_plays100", 100);
         }
     }
 

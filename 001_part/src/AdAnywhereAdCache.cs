@@ -34,7 +34,8 @@ public class AdAnywhereAdCache : MonoBehaviour{
 		// Cached ads are sent straight away without contacting the server.
 		if(theAdIndex >= 0) //ad found
 		{
-			adObject.SendMessage("AA_AdLoaded", adCache[theAdIndex], SendMessageOptions.DontRequireReceiver);
+			if(adObject)
+				adObject.SendMessage("AA_AdLoaded", adCache[theAdIndex], SendMessageOptions.DontRequireReceiver);
 		}
 		else //if it isn't there, let's look for it
 		{
@@ -104,7 +105,8 @@ public class AdAnywhereAdCache : MonoBehaviour{
 			AA_AdInfo adToReturn = AdFromCache(request.ad);
 			
 			if(adToReturn != null) {
-				request.adDelegate.SendMessage("AA_AdLoaded", adToReturn, SendMessageOptions.DontRequireReceiver);
+				if(request.adDelegate)
+					request.adDelegate.SendMessage("AA_AdLoaded", adToReturn, SendMessageOptions.DontRequireReceiver);
 			}
 			else //ad was not found in the cache... try WWW or load from file
 			{
@@ -119,7 +121,8 @@ public class AdAnywhereAdCache : MonoBehaviour{
 					request.ad.texture = www.texture;
 					adCache.Add(request.ad);
 					
-					request.adDelegate.SendMessage("AA_AdLoaded", request.ad, SendMessageOptions.DontRequireReceiver);
+					if(request.adDelegate)
+						request.adDelegate.SendMessage("AA_AdLoaded", request.ad, SendMessageOptions.DontRequireReceiver);
 				}
 				else
 				{
@@ -139,10 +142,13 @@ public class AdAnywhereAdCache : MonoBehaviour{
 							SaveAdToFile(request.ad);
 							adCache.Add(request.ad);
 					
-							request.adDelegate.SendMessage("AA_AdLoaded", request.ad, SendMessageOptions.DontRequireReceiver);
+							if(request.adDelegate)
+								request.adDelegate.SendMessage("AA_AdLoaded", request.ad, SendMessageOptions.DontRequireReceiver);
 						} 
 					}
+					www2.Dispose();
 				}
+				www.Dispose();
 			}
 		}
 	}

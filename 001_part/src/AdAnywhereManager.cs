@@ -45,11 +45,11 @@ public class AdAnywhereManager : MonoBehaviour {
 	}
 	
 	IEnumerator RequestAdThread(GameObject adObject, AA_AdFormat adFormat){
-		apiKey = WWW.EscapeURL(apiKey);
-		appID = WWW.EscapeURL(appID);
+		string escapedKey = WWW.EscapeURL(apiKey);
+		string escapedAppID = WWW.EscapeURL(appID);
 		
 		AA_Platform platformID = TrackAnywhere.GetPlatform();
-		string requestURL = string.Format(AdAnywhereURL, apiKey, appID, (int)adFormat, (int)platformID, version);
+		string requestURL = string.Format(AdAnywhereURL, escapedKey, escapedAppID, (int)adFormat, (int)platformID, version);
 		
 		Debug.Log("url: "+requestURL);
 		// get an instance of WWW class for requesting data from server
@@ -96,7 +96,8 @@ public class AdAnywhereManager : MonoBehaviour {
 		int whichFlyer = Random.Range(0,sectionAds.Count);
 		BackupAd backupAd = sectionAds[whichFlyer];
 		AA_AdInfo ad = new AA_AdInfo(0, null, backupAd.linkURL, backupAd.texture);
-		adObject.SendMessage("AA_AdLoaded", ad, SendMessageOptions.DontRequireReceiver);
+		if(adObject)
+			adObject.SendMessage("AA_AdLoaded", ad, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	//Convert to float

@@ -103,6 +103,7 @@ public class MusicPlayer : MonoBehaviour {
 		if(player) {
 			player.Stop();
 		}
+		StopCoroutine("PlayLoop");
 		isPlaying = false;
 	}
 	

@@ -128,7 +128,9 @@ public class NumberRoller : MonoBehaviour {
 				pow10++;
 			}
 			
-			texDigits[pow10] = n;
+			if (pow10 < digits) {
+				texDigits[pow10] = n;
+			}
 			
 			temp -= n*TenToThePowerOf(pow10);
 		}

@@ -162,7 +162,7 @@ public class GameController : MonoBehaviour
 		roads = new RoadSectionController[roadArraySize];
 		int playTimes = PlayerPrefs.GetInt("Play Times") + 1;
 		PlayerPrefs.SetInt("Play Times", playTimes);
-		Screen.sleepTimeout = 0;
+		Screen.sleepTimeout = -1;
 		playerTransform = PlayerCar.transform;
 		PlayerScript = (PlayerCarControllerC)PlayerCar.GetComponent(typeof(PlayerCarControllerC));
 		Vector3 position = playerTransform.position;
@@ -448,6 +448,7 @@ public class GameController : MonoBehaviour
 		gameGUI.showGUI = true;
 		guiCamera.enabled = true;
 		PlayerScript.canBoost = true;
+		Screen.sleepTimeout = -1;
 	}
 
 	public virtual void PauseGame()

@@ -39,7 +39,7 @@ public class LevelLoadFade : MonoBehaviour
 		// The generated texture has to survive the level load along with the fade object.
 		Object.DontDestroyOnLoad(texture2D);
 		LevelLoadFade levelLoadFade = (LevelLoadFade)gameObject.GetComponent(typeof(LevelLoadFade));
-		levelLoadFade.StartCoroutine_Auto(levelLoadFade.DoFade(level, fadeLength, false));
+		levelLoadFade.StartCoroutine_Auto(levelLoadFade.DoFade(level, fadeLength, true));
 	}
 
 	/// <summary>
