@@ -17,32 +17,28 @@ public class GUICameraAdjust : MonoBehaviour
 		if (Platform.GetPlatform() == Platform.iPad)
 		{
 			camera.orthographicSize = 11.2f;
-			float num = 6.4f;
 			Vector3 position = transform.position;
-			position.y = num;
+			position.y = 6.4f;
 			transform.position = position;
 		}
 		else
 		{
 			if (gamecontroller.isFree)
 			{
-				int num4 = 6;
 				Vector3 localPosition = boostButtonTrans.localPosition;
-				localPosition.y = num4;
+				localPosition.y = 6;
 				boostButtonTrans.localPosition = localPosition;
 			}
 			else
 			{
-				float num5 = 1.756134f;
-				Vector3 localPosition2 = boostButtonTrans.localPosition;
-				localPosition2.y = num5;
-				boostButtonTrans.localPosition = localPosition2;
+				Vector3 localPosition = boostButtonTrans.localPosition;
+				localPosition.y = 1.756134f;
+				boostButtonTrans.localPosition = localPosition;
 			}
 			camera.orthographicSize = 10f;
-			float num6 = 4.95379f;
-			Vector3 position2 = transform.position;
-			position2.y = num6;
-			transform.position = position2;
+			Vector3 position = transform.position;
+			position.y = 4.95379f;
+			transform.position = position;
 		}
 	}
 }

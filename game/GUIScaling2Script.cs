@@ -41,13 +41,13 @@ public class GUIScaling2Script : MonoBehaviour
 			}
 			anim = (Animation)GetComponent("Animation");
 		}
-		if ((bool)anim && writeLog)
+		if (anim && writeLog)
 		{
 			MonoBehaviour.print("Has Animation!");
 		}
 		myTex = guiTexture;
-		xScale = (float)Screen.width / 480f;
-		yScale = (float)Screen.height / 320f;
+		xScale = Screen.width / 480f;
+		yScale = Screen.height / 320f;
 		// The largest factor fills the screen and may overflow one axis; the smallest keeps the
 		// texture fully visible. Example: 1024x768 gives x 2.13 and y 2.4.
 		if (useLargestScaleFactor)
@@ -63,22 +63,18 @@ public class GUIScaling2Script : MonoBehaviour
 			Debug.Log("w:" + Screen.width + " h:" + Screen.height);
 			Debug.Log("scale x:" + xScale + " y:" + yScale);
 		}
-		float num = guiTexture.pixelInset.x * xScale;
 		Rect pixelInset = guiTexture.pixelInset;
-		pixelInset.x = num;
+		pixelInset.x = guiTexture.pixelInset.x * xScale;
 		guiTexture.pixelInset = pixelInset;
-		float num2 = guiTexture.pixelInset.y * yScale;
-		Rect pixelInset2 = guiTexture.pixelInset;
-		pixelInset2.y = num2;
-		guiTexture.pixelInset = pixelInset2;
-		float num3 = myTex.pixelInset.width * sizeScale;
-		Rect pixelInset3 = guiTexture.pixelInset;
-		pixelInset3.width = num3;
-		guiTexture.pixelInset = pixelInset3;
-		float num4 = myTex.pixelInset.height * sizeScale;
-		Rect pixelInset4 = guiTexture.pixelInset;
-		pixelInset4.height = num4;
-		guiTexture.pixelInset = pixelInset4;
+		pixelInset = guiTexture.pixelInset;
+		pixelInset.y = guiTexture.pixelInset.y * yScale;
+		guiTexture.pixelInset = pixelInset;
+		pixelInset = guiTexture.pixelInset;
+		pixelInset.width = myTex.pixelInset.width * sizeScale;
+		guiTexture.pixelInset = pixelInset;
+		pixelInset = guiTexture.pixelInset;
+		pixelInset.height = myTex.pixelInset.height * sizeScale;
+		guiTexture.pixelInset = pixelInset;
 		// These hold the scaled values so LateUpdate can tell a newly set inset from one it has
 		// already scaled.
 		xold = guiTexture.pixelInset.x;
@@ -93,7 +89,7 @@ public class GUIScaling2Script : MonoBehaviour
 	/// </summary>
 	public virtual void LateUpdate()
 	{
-		if ((bool)anim)
+		if (anim)
 		{
 			if (writeLog)
 			{
@@ -105,9 +101,8 @@ public class GUIScaling2Script : MonoBehaviour
 				{
 					MonoBehaviour.print("* Scaled X Position");
 				}
-				float num = myTex.pixelInset.x * xScale;
 				Rect pixelInset = myTex.pixelInset;
-				pixelInset.x = num;
+				pixelInset.x = myTex.pixelInset.x * xScale;
 				myTex.pixelInset = pixelInset;
 				xold = myTex.pixelInset.x;
 			}
@@ -117,10 +112,9 @@ public class GUIScaling2Script : MonoBehaviour
 				{
 					MonoBehaviour.print("* Scaled Y Position");
 				}
-				float num2 = myTex.pixelInset.y * yScale;
-				Rect pixelInset2 = myTex.pixelInset;
-				pixelInset2.y = num2;
-				myTex.pixelInset = pixelInset2;
+				Rect pixelInset = myTex.pixelInset;
+				pixelInset.y = myTex.pixelInset.y * yScale;
+				myTex.pixelInset = pixelInset;
 				yold = myTex.pixelInset.y;
 			}
 			if (oldWidth != myTex.pixelInset.width)
@@ -129,10 +123,9 @@ public class GUIScaling2Script : MonoBehaviour
 				{
 					MonoBehaviour.print("* Scaled Width");
 				}
-				float num3 = myTex.pixelInset.width * sizeScale;
-				Rect pixelInset3 = myTex.pixelInset;
-				pixelInset3.width = num3;
-				myTex.pixelInset = pixelInset3;
+				Rect pixelInset = myTex.pixelInset;
+				pixelInset.width = myTex.pixelInset.width * sizeScale;
+				myTex.pixelInset = pixelInset;
 				oldWidth = myTex.pixelInset.width;
 			}
 			if (oldHeight != myTex.pixelInset.height)
@@ -141,10 +134,9 @@ public class GUIScaling2Script : MonoBehaviour
 				{
 					MonoBehaviour.print("* Scaled Height");
 				}
-				float num4 = myTex.pixelInset.height * sizeScale;
-				Rect pixelInset4 = myTex.pixelInset;
-				pixelInset4.height = num4;
-				myTex.pixelInset = pixelInset4;
+				Rect pixelInset = myTex.pixelInset;
+				pixelInset.height = myTex.pixelInset.height * sizeScale;
+				myTex.pixelInset = pixelInset;
 				oldHeight = myTex.pixelInset.height;
 			}
 		}

@@ -17,7 +17,7 @@ public class GUIScalingScript : MonoBehaviour
 	public virtual void Start()
 	{
 		Resolution currentResolution = Screen.currentResolution;
-		guiTexture.pixelInset = new Rect(0f, 0f, (float)currentResolution.height * percentScreenY * xScale, (float)currentResolution.height * percentScreenY * yScale);
+		guiTexture.pixelInset = new Rect(0f, 0f, currentResolution.height * percentScreenY * xScale, currentResolution.height * percentScreenY * yScale);
 	}
 
 	public GUIScalingScript()

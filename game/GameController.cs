@@ -146,7 +146,7 @@ public class GameController : MonoBehaviour
 				else
 				{
 					AdWhirlBinding.init("YOUR_ADWHIRL_APP_KEY");
-					AdWhirlBinding.createBanner(0f, (float)272);
+					AdWhirlBinding.createBanner(0f, 272f);
 					AdWhirlBinding.rotateToOrientation(DeviceOrientation.LandscapeLeft);
 					Screen.orientation = ScreenOrientation.LandscapeLeft;
 					createdBanner = true;
@@ -224,9 +224,8 @@ public class GameController : MonoBehaviour
 		{
 			// Example: z 3218 gives 3218 / 1609 / 2 = 1.0, shown as 1.00. The result is rounded to
 			// two decimals.
-			float num = playerTransform.position.z / 1609f / 2f;
-			num = Mathf.Round(num * 100f) / 100f;
-			result = num;
+			result = playerTransform.position.z / 1609f / 2f;
+			result = Mathf.Round(result * 100f) / 100f;
 		}
 		return result;
 	}
@@ -238,20 +237,20 @@ public class GameController : MonoBehaviour
 		guiController.alwaysShowTimer = false;
 		guiCamera.enabled = true;
 		PlayerScript.canBoost = true;
-		if ((bool)TiltToSteerObject)
+		if (TiltToSteerObject)
 		{
 			TiltToSteerObject.animation.Play();
 		}
-		if ((bool)TapToShootObject)
+		if (TapToShootObject)
 		{
 			TapToShootObject.animation.Play();
 		}
 		highScoreRoller.number = PlayerPrefs.GetInt("PlayerHighScore");
 		Debug.Log("Retrieved High Score: " + highScoreRoller.number);
-		int num = PlayerPrefs.GetInt("PlayCount");
-		num++;
-		PlayerPrefs.SetInt("PlayCount", num);
-		AchievementManager.ReportTimesPlayed(num);
+		int playCount = PlayerPrefs.GetInt("PlayCount");
+		playCount++;
+		PlayerPrefs.SetInt("PlayCount", playCount);
+		AchievementManager.ReportTimesPlayed(playCount);
 		StartCoroutine_Auto(DifficultyIncreaser());
 		gameStarted = true;
 	}
@@ -262,33 +261,29 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public virtual void PositionAtTop(Transform moveObject, Transform alignTo)
 	{
-		float num = alignTo.position.z + Mathf.Abs(alignTo.localScale.z) / 2f + Mathf.Abs(moveObject.localScale.z) / 2f;
 		Vector3 position = moveObject.position;
-		position.z = num;
+		position.z = alignTo.position.z + Mathf.Abs(alignTo.localScale.z) / 2f + Mathf.Abs(moveObject.localScale.z) / 2f;
 		moveObject.position = position;
 	}
 
 	public virtual void PositionAtTop2(GameObject moveObject, GameObject alignTo)
 	{
-		float num = alignTo.transform.position.z + Mathf.Abs(alignTo.transform.localScale.z) / 2f + Mathf.Abs(moveObject.transform.localScale.z) / 2f;
 		Vector3 position = moveObject.transform.position;
-		position.z = num;
+		position.z = alignTo.transform.position.z + Mathf.Abs(alignTo.transform.localScale.z) / 2f + Mathf.Abs(moveObject.transform.localScale.z) / 2f;
 		moveObject.transform.position = position;
 	}
 
 	public virtual void PositionAtLeft(Transform moveObject, Transform alignTo)
 	{
-		float num = alignTo.position.x - Mathf.Abs(alignTo.localScale.x) / 2f - Mathf.Abs(moveObject.localScale.x) / 2f;
 		Vector3 position = moveObject.position;
-		position.x = num;
+		position.x = alignTo.position.x - Mathf.Abs(alignTo.localScale.x) / 2f - Mathf.Abs(moveObject.localScale.x) / 2f;
 		moveObject.position = position;
 	}
 
 	public virtual void PositionAtRight(Transform moveObject, Transform alignTo)
 	{
-		float num = alignTo.position.x + Mathf.Abs(alignTo.localScale.x) / 2f + Mathf.Abs(moveObject.localScale.x) / 2f;
 		Vector3 position = moveObject.position;
-		position.x = num;
+		position.x = alignTo.position.x + Mathf.Abs(alignTo.localScale.x) / 2f + Mathf.Abs(moveObject.localScale.x) / 2f;
 		moveObject.position = position;
 	}
 
@@ -298,13 +293,13 @@ public class GameController : MonoBehaviour
 	public virtual RoadSectionController MakeRoadSegment(RoadSectionController previousRoad, RoadSectionController reuseSection)
 	{
 		RoadSectionController roadSectionController = null;
-		if ((bool)reuseSection)
+		if (reuseSection)
 		{
 			roadSectionController = reuseSection;
 		}
 		else
 		{
-			roadSectionController = (RoadSectionController)Object.Instantiate(environmentStyle.randomChunk()) as RoadSectionController;
+			roadSectionController = (RoadSectionController)Object.Instantiate(environmentStyle.randomChunk());
 		}
 		roadSectionController.environmentStyle = environmentStyle;
 		roadSectionController.laneCount = 5;
@@ -319,7 +314,7 @@ public class GameController : MonoBehaviour
 	public virtual void SpawnRoad()
 	{
 		RoadSectionController reuseSection = roads[roadArraySize - 1];
-		if ((bool)roads[roadArraySize - 1])
+		if (roads[roadArraySize - 1])
 		{
 			_destroyZValue = roads[roadArraySize - 1].roadTransform.position.z;
 		}
@@ -334,12 +329,11 @@ public class GameController : MonoBehaviour
 		// Later ones go 100 units past the previous front.
 		if (roads[1] != null)
 		{
-			float num2 = roads[1].transform.position.z + 100f;
 			Vector3 position = roads[0].transform.position;
-			position.z = num2;
+			position.z = roads[1].transform.position.z + 100f;
 			roads[0].transform.position = position;
 		}
-		if ((bool)roads[roadArraySize - 2])
+		if (roads[roadArraySize - 2])
 		{
 			// Update spawns the next section once the player passes this section's far end.
 			currentRoad = roads[roadArraySize - 2];
@@ -351,12 +345,12 @@ public class GameController : MonoBehaviour
 	public virtual void SpawnNPCs(GameObject road)
 	{
 		// 0 or 1 becomes a lateral offset of -5 or +5; the integer Range excludes its max.
-		int num = Random.Range(0, 2);
-		num = num * 10 - 5;
+		int xOffset = Random.Range(0, 2);
+		xOffset = xOffset * 10 - 5;
 		float z = Random.Range(-5f, 5f);
 		int num2 = Random.Range(0, 499);
 		num2 = ((num2 > 400) ? 2 : ((num2 > 200) ? 1 : 0));
-		NPCPool.Instantiate(road.transform.position + new Vector3((float)num, 0.2f, z), Quaternion.identity);
+		NPCPool.Instantiate(road.transform.position + new Vector3(xOffset, 0.2f, z), Quaternion.identity);
 	}
 
 	public virtual void Update()
@@ -368,9 +362,8 @@ public class GameController : MonoBehaviour
 		DistanceText.text = GetDistance().ToString("F2") + " MI";
 		if (backPlaneEnabled)
 		{
-			float num = playerTransform.position.z + (float)backPlaneDistance;
 			Vector3 position = BackPlaneTransform.position;
-			position.z = num;
+			position.z = playerTransform.position.z + backPlaneDistance;
 			BackPlaneTransform.position = position;
 		}
 		SpawnCars();
@@ -387,12 +380,12 @@ public class GameController : MonoBehaviour
 			{
 				// During play cars go on slot roadArraySize - 3; after game over they go on the
 				// oldest section.
-				if ((bool)roads[roadArraySize - 3])
+				if (roads[roadArraySize - 3])
 				{
 					roads[roadArraySize - 3].SpawnCar();
 				}
 			}
-			else if ((bool)roads[roadArraySize - 1])
+			else if (roads[roadArraySize - 1])
 			{
 				roads[roadArraySize - 1].SpawnCar();
 			}
@@ -418,18 +411,15 @@ public class GameController : MonoBehaviour
 			}
 			GameObject newDrop = null;
 			newDrop = (GameObject)Object.Instantiate(environmentStyle.BoostPickup);
-			float num = roads[1].transform.position.z - 10f;
 			Vector3 position = newDrop.transform.position;
-			position.z = num;
+			position.z = roads[1].transform.position.z - 10f;
 			newDrop.transform.position = position;
-			int num2 = 5;
-			Vector3 position2 = newDrop.transform.position;
-			position2.y = num2;
-			newDrop.transform.position = position2;
-			float num3 = dropXPos;
-			Vector3 position3 = newDrop.transform.position;
-			position3.x = num3;
-			newDrop.transform.position = position3;
+			position = newDrop.transform.position;
+			position.y = 5;
+			newDrop.transform.position = position;
+			position = newDrop.transform.position;
+			position.x = dropXPos;
+			newDrop.transform.position = position;
 			if (carSpawnDistance > carSpawnMin)
 			{
 				carSpawnDistance -= carSpawnDecrease;
@@ -444,7 +434,7 @@ public class GameController : MonoBehaviour
 	public virtual void ShowGUI()
 	{
 		GameGUI gameGUI = null;
-		gameGUI = (GameGUI)GetComponent(typeof(GameGUI)) as GameGUI;
+		gameGUI = (GameGUI)GetComponent(typeof(GameGUI));
 		gameGUI.showGUI = true;
 		guiCamera.enabled = true;
 		PlayerScript.canBoost = true;
@@ -455,13 +445,13 @@ public class GameController : MonoBehaviour
 	{
 		GameGUI gameGUI = null;
 		isPaused = true;
-		gameGUI = (GameGUI)GetComponent(typeof(GameGUI)) as GameGUI;
+		gameGUI = (GameGUI)GetComponent(typeof(GameGUI));
 		gameGUI.showGUI = false;
 		// -2 hands sleep back to the system setting while paused.
 		Screen.sleepTimeout = -2;
 		PlayerScript.canBoost = false;
 		guiCamera.enabled = false;
-		if ((bool)gameOverGUI)
+		if (gameOverGUI)
 		{
 			gameOverGUI.SendMessage("ShowPaused", SendMessageOptions.DontRequireReceiver);
 		}
@@ -475,11 +465,11 @@ public class GameController : MonoBehaviour
 		finalScore = GetScore();
 		finalDistance = Mathf.Round(GetDistance() * 100f) / 100f;
 		_gameOver = true;
-		gameGUI = (GameGUI)GetComponent(typeof(GameGUI)) as GameGUI;
+		gameGUI = (GameGUI)GetComponent(typeof(GameGUI));
 		gameGUI.showGUI = false;
 		guiCamera.enabled = false;
 		finalDistanceText.text = finalDistance.ToString();
-		if ((bool)gameOverGUI)
+		if (gameOverGUI)
 		{
 			// DontRequireReceiver means no error is raised if nothing handles the message.
 			gameOverGUI.SendMessage("ShowGameOver", finalDistance, SendMessageOptions.DontRequireReceiver);

@@ -43,7 +43,7 @@ public class GameOverGUI : MonoBehaviour {
 	//early init 
 	public virtual void Start() {
 		// GameController must be on this same object.
-		controller = (GameController)GetComponent(typeof(GameController)) as GameController;
+		controller = (GameController)GetComponent(typeof(GameController));
 		
 		// In the free version the plate, labels and buttons are shifted up by fractions of 0.15.
 		if(controller.isFree)
@@ -125,7 +125,6 @@ public virtual void ShowPaused() {
 	}
 	
     public virtual void OnGUI () {
-		Vector2 tt = new Vector2(Screen.width*0.35f, Screen.height*0.35f); //used to modify GUI aspect ratio and font
         // Fonts are set before the early returns, so the skin always carries them.
         GUI.skin = skin;
     	GUI.skin.font = fontSwitcher.GetFont();
@@ -138,7 +137,6 @@ public virtual void ShowPaused() {
 		Color guiColor = GUI.color;
 		guiColor.a = alpha;
 		GUI.color = guiColor;
-		int w=200, h=220;
 		//draw our backgroound plate
 		GUI.Label(ScaleRect.newScaleRect(0.6f, 0-iAdOffset/2, 0.3f, 0.65f-iAdOffset/4).PixelRect(), licenseString, skin.customStyles[2]);
 		
@@ -167,7 +165,6 @@ public virtual void ShowPaused() {
 			skin.customStyles[1]
 		);
 		//the ScaleRect class simplifies rect scaling based on screen resolution
-		Vector2 licenseStringScale = new Vector2((Screen.width - w) / 2 - 160, (Screen.height - h) / 2 +180) ;
 
 		//draw the restart / pause buttons
 		if (pauseMenu) {

@@ -57,14 +57,14 @@ public class LevelLoadFade : MonoBehaviour
 		while (time < fadeLength)
 		{
 			time += Time.deltaTime;
-			Color color3 = guiTexture.color;
-			color3.a = Mathf.InverseLerp(0f, fadeLength, time);
-			guiTexture.color = color3;
+			color = guiTexture.color;
+			color.a = Mathf.InverseLerp(0f, fadeLength, time);
+			guiTexture.color = color;
 			yield return null;
 		}
-		Color color5 = guiTexture.color;
-		color5.a = 1f;
-		guiTexture.color = color5;
+		color = guiTexture.color;
+		color.a = 1f;
+		guiTexture.color = color;
 		// One frame at full alpha so the opaque cover is drawn before loading.
 		yield return null;
 		Application.LoadLevel(level);
@@ -72,14 +72,14 @@ public class LevelLoadFade : MonoBehaviour
 		while (time < fadeLength)
 		{
 			time += Time.deltaTime;
-			Color color7 = guiTexture.color;
-			color7.a = Mathf.InverseLerp(fadeLength, 0f, time);
-			guiTexture.color = color7;
+			color = guiTexture.color;
+			color.a = Mathf.InverseLerp(fadeLength, 0f, time);
+			guiTexture.color = color;
 			yield return null;
 		}
-		Color color9 = guiTexture.color;
-		color9.a = 0f;
-		guiTexture.color = color9;
+		color = guiTexture.color;
+		color.a = 0f;
+		guiTexture.color = color;
 		yield return null;
 		// Destroy is deferred to the end of the frame, so guiTexture can still be read below.
 		Object.Destroy(gameObject);

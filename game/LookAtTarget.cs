@@ -18,7 +18,7 @@ public class LookAtTarget : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		if ((bool)target)
+		if (target)
 		{
 			myTransform.LookAt(target);
 		}

@@ -13,9 +13,8 @@ public class MaterialAnimate : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		float a = alpha;
 		Color color = material.color;
-		color.a = a;
+		color.a = alpha;
 		material.color = color;
 	}
 

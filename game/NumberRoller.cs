@@ -48,7 +48,7 @@ public class NumberRoller : MonoBehaviour {
 			
 			// Generate Tex Coords
 			int n = 0;
-			float n_f = (float)n;
+			float n_f = n;
 			
 			float l = 0;
 			float r = 1.0f;
@@ -141,7 +141,7 @@ public class NumberRoller : MonoBehaviour {
 			
 			//Generate Tex Coords
 			int n = texDigits[digits-1-i];
-			float n_f = (float)n;
+			float n_f = n;
 			
 			float l = 0;
 			float r = 1.0f;
