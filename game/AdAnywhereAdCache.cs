@@ -70,9 +70,9 @@ public class AdAnywhereAdCache : MonoBehaviour{
 	/// <summary>
 	/// Does nothing if the target object has been destroyed.
 	/// </summary>
-	public void RequestAd(AA_AdInfo adToRetrieve, GameObject adDelgate)
+	public void RequestAd(AA_AdInfo adToRetrieve, GameObject adDelegate)
 	{
-		if(!adDelgate)
+		if(!adDelegate)
 		{
 			return;
 		}
@@ -80,11 +80,11 @@ public class AdAnywhereAdCache : MonoBehaviour{
 		
 		if(adToReturn != null)
 		{
-			adDelgate.SendMessage("AA_AdLoaded", adToReturn, SendMessageOptions.DontRequireReceiver);
+			adDelegate.SendMessage("AA_AdLoaded", adToReturn, SendMessageOptions.DontRequireReceiver);
 		}
 		else
 		{
-			adRequests.Enqueue(new AdRequest(adToRetrieve, adDelgate));
+			adRequests.Enqueue(new AdRequest(adToRetrieve, adDelegate));
 			// The coroutine starts only when this request makes the queue non-empty; while
 			// running, it keeps draining the queue.
 			if(adRequests.Count == 1)

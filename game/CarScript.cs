@@ -42,8 +42,8 @@ public class CarScript : MonoBehaviour {
 		float minDist = 10.0f;
 		float maxDist = 5.0f;
 		// Only colliders on layer 8 are tested.
-		int ray = 1 << 8;
-		if (Physics.Raycast (myTransform.position, forward, out hit, myRayCastLength, ray)) {
+		int layerMask = 1 << 8;
+		if (Physics.Raycast (myTransform.position, forward, out hit, myRayCastLength, layerMask)) {
 			// The ray reaches 5 scaled units, so any hit gives scaleDist below 5, a negative lerp
 			// and speed 0. Example: scale.z 2, hit at 6 gives 3 and lerp -0.4.
 			float scaleDist  = hit.distance / myTransform.localScale.z;

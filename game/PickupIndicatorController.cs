@@ -17,8 +17,8 @@ public class PickupIndicatorController : MonoBehaviour {
 	
 	public GameObject followObject;
 	private GameObject blinkObject;
-	private Transform T;
-	private Transform followT;
+	private Transform myTransform;
+	private Transform followTransform;
 	
 	/// <summary>
 	/// Hides every assigned indicator; unassigned ones are skipped.
@@ -32,7 +32,7 @@ public class PickupIndicatorController : MonoBehaviour {
 			dangerIndicator.active = false;
 		if (timeIndicator)
 			timeIndicator.active = false;
-		T = transform;
+		myTransform = transform;
 		StartCoroutine("Blink");
 	}
 	
@@ -74,12 +74,12 @@ public class PickupIndicatorController : MonoBehaviour {
 		if (followObject) {
 			// Cached once; assigning a different followObject later keeps following the first
 			// transform.
-			if (!followT)
-				followT = followObject.transform;
+			if (!followTransform)
+				followTransform = followObject.transform;
 			// Only z tracks the followed object; x and y stay where they are.
-			Vector3 position = T.position;
-			position.z = followT.position.z;
-			T.position = position;
+			Vector3 position = myTransform.position;
+			position.z = followTransform.position.z;
+			myTransform.position = position;
 		}
 	}
 	
