@@ -19,7 +19,7 @@ public class AdTests
 	}
 
 	[Fact]
-	public void J11_FreeBuildShowsTheBannerOrTheAdByTheStoredOdds()
+	public void FreeBuildShowsTheBannerOrTheAdByTheStoredOdds()
 	{
 		Play.Start(1, free: true);
 		Host.Run(0.5f);
@@ -40,7 +40,7 @@ public class AdTests
 	}
 
 	[Fact]
-	public void J12_BackupAdsThenServerAdsCachedOnDisk()
+	public void BackupAdsThenServerAdsCachedOnDisk()
 	{
 		Play.Start(0);
 		Host.Run(1);
@@ -130,7 +130,7 @@ public class AdTests
 	}
 
 	[Fact]
-	public void J21_UserDataFilesAreWrittenAndReadBack()
+	public void UserDataFilesAreWrittenAndReadBack()
 	{
 		Play.Start(0);
 		AA_Utility.WriteDataToFile("save.txt", "miles 12");

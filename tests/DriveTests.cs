@@ -9,7 +9,7 @@ public class DriveTests
 	static PlayerCarControllerC Player { get { return Play.Get<PlayerCarControllerC>("PlayerCar"); } }
 
 	[Fact]
-	public void J1_DriveLaysRoadsAndStartsAfterEightSeconds()
+	public void DriveLaysRoadsAndStartsAfterEightSeconds()
 	{
 		Play.Start(1);
 		PlayerPrefs.SetInt("PlayCount", 19);
@@ -39,7 +39,7 @@ public class DriveTests
 	}
 
 	[Fact]
-	public void J2_DifficultyRisesEveryEightSecondsUntilGameOver()
+	public void DifficultyRisesEveryEightSecondsUntilGameOver()
 	{
 		Play.Start(1);
 		Host.Run(8.1f);
@@ -58,7 +58,7 @@ public class DriveTests
 	}
 
 	[Fact]
-	public void J3_TrafficDrivesStopsBehindCarsAndGoesAwayWhenFar()
+	public void TrafficDrivesStopsBehindCarsAndGoesAwayWhenFar()
 	{
 		Play.Start(1);
 		Host.Run(1);
@@ -85,7 +85,7 @@ public class DriveTests
 	}
 
 	[Fact]
-	public void J4_TiltSteersAndCrashesCostHealthUntilOneGameOver()
+	public void TiltSteersAndCrashesCostHealthUntilOneGameOver()
 	{
 		Play.Start(1);
 		Host.Run(8.1f);
@@ -110,7 +110,7 @@ public class DriveTests
 	}
 
 	[Fact]
-	public void J5_BoostPickupAndButton()
+	public void BoostPickupAndButton()
 	{
 		Play.Start(1);
 		Host.Run(15.8f);
@@ -166,7 +166,7 @@ public class DriveTests
 	}
 
 	[Fact]
-	public void J6_HealthPickupAddsPercentCappedAtMax()
+	public void HealthPickupAddsPercentCappedAtMax()
 	{
 		Play.Start(1);
 		Host.Run(8.1f);
@@ -183,7 +183,7 @@ public class DriveTests
 	}
 
 	[Fact]
-	public void J7_TimeGateMakesACheckpointAndIsRemovedBehindTheRoad()
+	public void TimeGateMakesACheckpointAndIsRemovedBehindTheRoad()
 	{
 		Play.Start(1);
 		Host.Run(15);
@@ -196,7 +196,7 @@ public class DriveTests
 	}
 
 	[Fact]
-	public void J8_PauseFreezesTimeAndContinueRestoresIt()
+	public void PauseFreezesTimeAndContinueRestoresIt()
 	{
 		Play.Start(1);
 		Host.Run(8.5f);
@@ -219,7 +219,7 @@ public class DriveTests
 	static string[] plates = { "SPLATTRD", "2BAD4YOU", "ROADKILL", "YOU LOSE", "CREM8TED", "BIT DUST", "MASSACRE", "DEPARTED", "DONE FOR", "6FTUNDER", "FINISHED", "INCINR8D", "D3ADL4ST", "MAKERMET", "CADAVERD", "CUINHELL", "WNTBMISD", "NURGRAVE", "CEASE2B", "URHISTRY", "D3CE4SED", "FFFUUUUU", "SNUFTOUT", "DSNTGR8D", "VAN1SHED", "PERMABAN", "EPICFAIL", "KAB00M" };
 
 	[Fact]
-	public void J9_GameOverFreezesTheRunAndSavesIt()
+	public void GameOverFreezesTheRunAndSavesIt()
 	{
 		Play.Start(1);
 		Host.Run(9);
@@ -245,7 +245,7 @@ public class DriveTests
 	}
 
 	[Fact]
-	public void J10_GameOverButtons()
+	public void GameOverButtons()
 	{
 		Play.Start(1, free: true);
 		Host.Run(9);
@@ -275,7 +275,7 @@ public class DriveTests
 	}
 
 	[Fact]
-	public void J17_ScoreRollerRollsToTheScore()
+	public void ScoreRollerRollsToTheScore()
 	{
 		Play.Start(1);
 		Host.Run(0.1f);
@@ -290,7 +290,7 @@ public class DriveTests
 	}
 
 	[Fact]
-	public void J18_LayoutFollowsTheDevice()
+	public void LayoutFollowsTheDevice()
 	{
 		Play.Start(1, width: 1024, height: 768);
 		Host.Run(8.1f);
@@ -310,7 +310,7 @@ public class DriveTests
 	}
 
 	[Fact]
-	public void J20_SceneryMoves()
+	public void SceneryMoves()
 	{
 		Play.Start(1);
 		Host.Run(9);
@@ -324,7 +324,7 @@ public class DriveTests
 	}
 
 	[Fact]
-	public void J22_ObjectPoolHandsOutInTurn()
+	public void ObjectPoolHandsOutInTurn()
 	{
 		Play.Start(1);
 		Host.Run(0.1f);

@@ -7,7 +7,7 @@ public class MenuTests
 	static bool Pending(string song) { return !File.Exists(Path.Combine(Play.Data, "Documents", song)); }
 
 	[Fact]
-	public void J13_AnnouncementWaitsForTheSongScreenThenConfirmOrCancel()
+	public void AnnouncementWaitsForTheSongScreenThenConfirmOrCancel()
 	{
 		Play.Start(0);
 		Host.Run(10);
@@ -25,7 +25,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J14_MusicPlaysInOrderWrapsBuysAndStops()
+	public void MusicPlaysInOrderWrapsBuysAndStops()
 	{
 		Play.Start(0);
 		MusicPlayer music = Play.Get<MusicPlayer>("MusicPlayer");
@@ -53,7 +53,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J15_NewSongsDownloadOnceThenTheScreenStaysAway()
+	public void NewSongsDownloadOnceThenTheScreenStaysAway()
 	{
 		Play.Start(0);
 		Host.Run(1);
@@ -72,7 +72,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J16_CarSelectionSlidesCarsAndPlayLoadsTheDrive()
+	public void CarSelectionSlidesCarsAndPlayLoadsTheDrive()
 	{
 		Play.Start(0);
 		LevelSelectObject selector = Play.Get<LevelSelectObject>("CarSelector");
@@ -96,7 +96,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J19_FadeWithATextureCoversTheLoad()
+	public void FadeWithATextureCoversTheLoad()
 	{
 		Play.Start(1);
 		Texture2D black = new Texture2D(1, 1) { name = "black" };
@@ -110,7 +110,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J20_MenuSceneryBobsAndSpins()
+	public void MenuSceneryBobsAndSpins()
 	{
 		Play.Start(0);
 		Host.Run(0.8f);
